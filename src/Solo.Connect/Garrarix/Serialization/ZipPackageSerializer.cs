@@ -71,13 +71,13 @@ public class ZipPackageSerializer : IPackageSerializer
         return package;
     }
 
-    private List<FileDTO> ExtractAttachments(IMessage message) => message switch
+    protected virtual List<FileDTO> ExtractAttachments(object message) => message switch
     {
         PassRequestMessageDTO passRequestMessageDTO => ExtractAttachments(passRequestMessageDTO),
         _ => new List<FileDTO>()
     };
 
-    private void RestoreAttachments(IMessage message, IReadOnlyCollection<FileDTO> files)
+    protected virtual void RestoreAttachments(object message, IReadOnlyCollection<FileDTO> files)
     {
         switch (message)
         {
@@ -149,7 +149,7 @@ public class ZipPackageSerializer : IPackageSerializer
         _logger = logger;
     }
 
-    private class FileDTO
+    protected class FileDTO
     {
         public string FileName { get; init; } = null!;
         public byte[] FileBody { get; init; } = null!;
