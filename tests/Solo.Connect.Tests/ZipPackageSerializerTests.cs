@@ -54,10 +54,10 @@ public class ZipPackageSerializerTests
         Assert.Equal(new byte[] { 6 }, restoredMessage.PrintFormFile);
     }
 
-    [Fact]
-    public async Task PacksMessageWithoutFilesInPackageJsonAlone()
+    [Theory]
+    [MemberData(nameof(Serializers))]
+    public async Task PacksMessageWithoutFilesInPackageJsonAlone(IPackageSerializer serializer)
     {
-        var serializer = new ZipPackageSerializer(new JsonPackageSerializer(), NullLogger<ZipPackageSerializer>.Instance);
         var package = new Package
         {
             Id = Guid.NewGuid(),
