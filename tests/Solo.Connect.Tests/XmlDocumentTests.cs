@@ -44,5 +44,6 @@ public class XmlDocumentTests
 
         Assert.Equal("Паспорт РФ 45 06 № 123456", passport.ToString());
         Assert.Equal("Военный билет АБ 1234567", militaryId.ToString());
+        Assert.Equal("Паспорт РФ 450", new XmlVisitorIdentityDocument { Number = "450" }.ToString());
     }
 }

@@ -10,7 +10,7 @@ public class XmlVisitorIdentityDocument
 
     public override string ToString()
     {
-        string formattedNumber = Type == XmlIdentityDocumentType.RussianPassport
+        string formattedNumber = Type == XmlIdentityDocumentType.RussianPassport && Number.Length >= 4
             ? $"{Number[..2]} {Number.Substring(2, 2)} № {Number[4..]}"
             : Number;
 
