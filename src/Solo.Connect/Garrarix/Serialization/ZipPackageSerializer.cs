@@ -132,10 +132,10 @@ public class ZipPackageSerializer : IPackageSerializer
         message.PrintFormFile = result["PrintFormFile"];
     }
 
-    private static void AddEntry(string fileName, byte[] fileBody, ZipArchive x, string? folderPath = null)
+    private static void AddEntry(string fileName, byte[] fileBody, ZipArchive archive, string? folderPath = null)
     {
         string entryPath = folderPath is null ? fileName : Path.Combine(folderPath, fileName);
-        var entry = x.CreateEntry(entryPath, CompressionLevel.Fastest);
+        var entry = archive.CreateEntry(entryPath, CompressionLevel.Fastest);
         using var stream = entry.Open();
 
         stream.Write(fileBody);
