@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using Demands.Domain.Garrarix.PassRequests.OneTimePassRequests.Model;
 
 namespace Solo.Connect.Garrarix.Xml.Model;
 
@@ -16,6 +17,5 @@ public class XmlEmployee : XmlPerson
 
 public class XmlVisitor : XmlPerson
 {
-    public Demands.Domain.Garrarix.PassRequests.OneTimePassRequests.Model.XmlVisitorIdentityDocument IdentityDocument
-    { get; set; } = new();
+    public XmlVisitorIdentityDocument IdentityDocument { get; set; } = new();
 }
